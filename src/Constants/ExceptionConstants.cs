@@ -1,0 +1,13 @@
+namespace TestMaker.Framework.Constants;
+
+/// <summary>
+/// Holds the same strings that ExceptionHelper writes as literals.
+/// </summary>
+public static class ExceptionConstants
+{
+    public const string NotFound = "Not Found";
+    public const string NotValidated = "Not Validated";
+    public const string UnhandledException = "Unhandled Exception";
+    public const string AlreadyExists = "Already Exists";
+    public const string InvalidRefreshToken = "Invalid Refresh Token";
+}

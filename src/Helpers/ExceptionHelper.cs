@@ -1,0 +1,46 @@
+using System.Linq;
+using System.Net;
+using FluentValidation;
+using TestMaker.Framework.Exceptions;
+
+namespace TestMaker.Framework.Helpers;
+
+public static class ExceptionHelper
+{
+    /// <summary>
+    /// Maps an exception to a status code, a short message and the error list for the response
+    /// body; the order of checks decides which branch wins.
+    /// </summary>
+    public static (HttpStatusCode, string, IEnumerable<string>) Handle(Exception exception)
+    {
+        if (exception is RequestNotValidatedException ex)
+        {
+            // An empty or null failure list falls back to the exception message, so errors always
+            // has at least one entry.
+            var message = ex.Failures != null && ex.Failures.Any()
+                ? ex.Failures.ToArray()
+                : new[] { ex.Message };
+            return (HttpStatusCode.UnprocessableEntity, "Not Validated", message);
+        }
+
+        if (exception is ValidationException validationException)
+        {
+            // Only the error messages are sent, not property names or attempted values.
+            var message = validationException.Errors != null && validationException.Errors.Any()
+                ? validationException.Errors.Select(x => x.ErrorMessage).ToArray()
+                : new[] { validationException.Message };
+            return (HttpStatusCode.UnprocessableEntity, "Not Validated", message);
+        }
+
+        if (exception is ResourceNotFoundException)
+            return (HttpStatusCode.NotFound, "Not Found", new[] { exception.Message });
+
+        if (exception is ResourceAlreadyExistsException) return (HttpStatusCode.Conflict, "Already Exists", new[] { exception.Message });
+
+        if (exception is InvalidRefreshTokenException)
+            return (HttpStatusCode.UnprocessableEntity, "Invalid Refresh Token", new[] { exception.Message });
+
+        // Any other exception becomes 500, and its own message is still passed to the client.
+        return (HttpStatusCode.InternalServerError, "Unhandled Exception", new[] { exception.Message });
+    }
+}
