@@ -16,16 +16,14 @@ public static class EnumExtensions
         {
             var type = e.GetType();
 
-            // The foreach casts each value to int, so enums with a non-int underlying type fail at
-            // runtime here.
-            foreach (int value in Enum.GetValues(type))
+            foreach (var value in Enum.GetValues(type))
             {
-                if (value == e.ToInt32(CultureInfo.InvariantCulture))
+                if (value.Equals(e))
                 {
                     var memberInfo = type.GetMember(type.GetEnumName(value));
                     if (memberInfo[0].GetCustomAttributes(typeof(DisplayAttribute), false).FirstOrDefault() is
                         DisplayAttribute displayAttribute)
-                        return displayAttribute.Name;
+                        return displayAttribute.Name ?? string.Empty;
                 }
             }
         }

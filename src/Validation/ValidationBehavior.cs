@@ -9,7 +9,7 @@ namespace TestMaker.Framework.Validation;
 /// request passes straight through.
 /// </summary>
 public class ValidationBehavior<TRequest, TResponse> : IPipelineBehavior<TRequest, TResponse>
-    where TRequest : IRequest<TResponse>
+    where TRequest : notnull
 {
     private readonly IEnumerable<IValidator<TRequest>> _validators;
 
@@ -22,11 +22,10 @@ public class ValidationBehavior<TRequest, TResponse> : IPipelineBehavior<TReques
         RequestHandlerDelegate<TResponse> next,
         CancellationToken cancellationToken)
     {
-        var context = new ValidationContext<TRequest>(request);
         // Failures from all validators are gathered so the client gets every error at once, not
         // just the first validator's.
         var failures = _validators
-            .Select(v => v.Validate(context))
+            .Select(v => v.Validate(request))
             .SelectMany(result => result.Errors)
             .Where(f => f != null)
             .ToList();
