@@ -1,7 +1,7 @@
 namespace TestMaker.Framework.Constants;
 
 /// <summary>
-/// Holds the same strings that ExceptionHelper writes as literals.
+/// The short messages that ExceptionHelper puts in failed responses.
 /// </summary>
 public static class ExceptionConstants
 {

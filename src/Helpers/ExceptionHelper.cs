@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Net;
 using FluentValidation;
+using TestMaker.Framework.Constants;
 using TestMaker.Framework.Exceptions;
 
 namespace TestMaker.Framework.Helpers;
@@ -20,7 +21,7 @@ public static class ExceptionHelper
             var message = ex.Failures != null && ex.Failures.Any()
                 ? ex.Failures.ToArray()
                 : new[] { ex.Message };
-            return (HttpStatusCode.UnprocessableEntity, "Not Validated", message);
+            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.NotValidated, message);
         }
 
         if (exception is ValidationException validationException)
@@ -29,18 +30,18 @@ public static class ExceptionHelper
             var message = validationException.Errors != null && validationException.Errors.Any()
                 ? validationException.Errors.Select(x => x.ErrorMessage).ToArray()
                 : new[] { validationException.Message };
-            return (HttpStatusCode.UnprocessableEntity, "Not Validated", message);
+            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.NotValidated, message);
         }
 
         if (exception is ResourceNotFoundException)
-            return (HttpStatusCode.NotFound, "Not Found", new[] { exception.Message });
+            return (HttpStatusCode.NotFound, ExceptionConstants.NotFound, new[] { exception.Message });
 
-        if (exception is ResourceAlreadyExistsException) return (HttpStatusCode.Conflict, "Already Exists", new[] { exception.Message });
+        if (exception is ResourceAlreadyExistsException) return (HttpStatusCode.Conflict, ExceptionConstants.AlreadyExists, new[] { exception.Message });
 
         if (exception is InvalidRefreshTokenException)
-            return (HttpStatusCode.UnprocessableEntity, "Invalid Refresh Token", new[] { exception.Message });
+            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.InvalidRefreshToken, new[] { exception.Message });
 
         // Any other exception becomes 500, and its own message is still passed to the client.
-        return (HttpStatusCode.InternalServerError, "Unhandled Exception", new[] { exception.Message });
+        return (HttpStatusCode.InternalServerError, ExceptionConstants.UnhandledException, new[] { exception.Message });
     }
 }
