@@ -18,19 +18,19 @@ public static class ExceptionHelper
         {
             // An empty or null failure list falls back to the exception message, so errors always
             // has at least one entry.
-            var message = ex.Failures != null && ex.Failures.Any()
+            var errors = ex.Failures != null && ex.Failures.Any()
                 ? ex.Failures.ToArray()
                 : new[] { ex.Message };
-            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.NotValidated, message);
+            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.NotValidated, errors);
         }
 
         if (exception is ValidationException validationException)
         {
             // Only the error messages are sent, not property names or attempted values.
-            var message = validationException.Errors != null && validationException.Errors.Any()
+            var errors = validationException.Errors != null && validationException.Errors.Any()
                 ? validationException.Errors.Select(x => x.ErrorMessage).ToArray()
                 : new[] { validationException.Message };
-            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.NotValidated, message);
+            return (HttpStatusCode.UnprocessableEntity, ExceptionConstants.NotValidated, errors);
         }
 
         if (exception is ResourceNotFoundException)
